@@ -12,10 +12,12 @@ namespace CheckForUpdate
         //This is the function that will preform the update check.
         public bool CheckForUpdatesToSoftware(String appName, String version)
         {
+            //UPDATE_SERVER points the check at another update server, such as one on this machine.
+            String server = Environment.GetEnvironmentVariable("UPDATE_SERVER");
             //First we should check if there is internet connection;
-            if (CheckForInternetConnection("http://www.updates.example"))
+            if (CheckForInternetConnection(server ?? "http://www.updates.example"))
             {
-                String urlToUpdate = "https://www.updates.example/Software/checkVersion.php?a=" + appName + "&v=" + version;
+                String urlToUpdate = (server ?? "https://www.updates.example") + "/Software/checkVersion.php?a=" + appName + "&v=" + version;
                 WebClient client = new WebClient();
                 client.Credentials = new NetworkCredential("YOUR_USERNAME", "YOUR_PASSWORD");
 
