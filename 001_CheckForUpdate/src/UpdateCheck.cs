@@ -18,12 +18,15 @@ namespace CheckForUpdate
             if (CheckForInternetConnection(server ?? "http://www.updates.example"))
             {
                 String urlToUpdate = (server ?? "https://www.updates.example") + "/Software/checkVersion.php?a=" + appName + "&v=" + version;
-                WebClient client = new WebClient();
-                client.Credentials = new NetworkCredential("YOUR_USERNAME", "YOUR_PASSWORD");
+                String updateAvailable;
+                using (WebClient client = new WebClient())
+                {
+                    client.Credentials = new NetworkCredential("YOUR_USERNAME", "YOUR_PASSWORD");
 
-                // Unlike the reachability probe, this call has no try/catch, so a failed or
-                // refused request throws to the caller instead of returning false.
-                var updateAvailable = client.DownloadString(urlToUpdate);
+                    // Unlike the reachability probe, this call has no try/catch, so a failed or
+                    // refused request throws to the caller instead of returning false.
+                    updateAvailable = client.DownloadString(urlToUpdate);
+                }
 
                 GC.Collect();
 
